@@ -5,7 +5,6 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    // What the current scene's buttons call.
     static string buttons;
 
     public static void Main()

@@ -31,6 +31,7 @@ public class MenuManager : MonoBehaviour
             isPaused = true;
             Time.timeScale = 0;
         }
+        player.enabled = !isPaused;
     }
 
     public void clicMenu(){

@@ -51,6 +51,7 @@ public class Component
 public class MonoBehaviour : Component
 {
     internal bool started;
+    public bool enabled = true;
     public static void Destroy(GameObject obj) => Engine.objects.Remove(obj);
 
     internal void Send(string message, params object[] args) =>
@@ -114,7 +115,6 @@ public static class Application
     public static void Quit() => quitting = true;
 }
 
-// The host's side: the scene and its frames.
 public static class Engine
 {
     public static List<GameObject> objects = new();
@@ -147,7 +147,7 @@ public static class Engine
             }
             body.contacts = touching;
         }
-        foreach (var script in Find<MonoBehaviour>())
+        foreach (var script in Find<MonoBehaviour>().Where(s => s.enabled))
         {
             script.Send("Update");
         }

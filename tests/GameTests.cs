@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One class: the engine's state is static.
 public class GameTests
 {
     BallScript ball;
@@ -74,6 +73,7 @@ public class GameTests
     {
         var menu = Engine.Find<MenuManager>()[0];
         menu.clicPause();
+        Frames(1, KeyCode.Space);
         menu.clicPause();
         Assert.Equal(0, Time.timeScale);
         Frames(1, KeyCode.Space);
